@@ -1,0 +1,112 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.ServiceProcess;
+using System.Security.Principal;
+using System.Threading;
+using System.Linq;
+
+namespace UninstallHPPortIO
+{
+    class Program
+    {
+        static void Main(string[] args)
+        {
+            try
+            {
+                TimeSpan timeOut = TimeSpan.FromMilliseconds(5000);
+                string ServiceName = "HpPortIo";
+                // Built from the system drive root rather than the Windows folder, e.g. "C:\" +
+                // "Windows\System32\drivers\HpPortIox64.sys".
+                string DriverName = Path.GetPathRoot(Environment.SystemDirectory) + @"Windows\System32\drivers\HpPortIox64.sys";
+                if (serviceExists(ServiceName))
+                {
+                    int i = 0;
+                    ServiceController sc = new ServiceController();
+                    sc.ServiceName = ServiceName;
+                    Console.WriteLine("Current Status of Service [{0}] : {1}", ServiceName, sc.Status.ToString());
+                    if (sc.Status != ServiceControllerStatus.Stopped)
+                    {
+                        // The condition is checked after each attempt, so i runs 1 to 6: up to six
+                        // stop requests, each waiting at most 5 seconds.
+                        do
+                        {
+                            i++;
+                            Console.WriteLine("Stopping Service [{0}]....{1} times", ServiceName, i);
+                            sc.Stop();
+                            sc.WaitForStatus(ServiceControllerStatus.Stopped, timeOut);
+                        }
+                        while (sc.Status != ServiceControllerStatus.Stopped && i <= 5);
+                    }
+                    Console.WriteLine("Current Status of Service [{0}] : {1}", ServiceName, sc.Status.ToString());
+                    if (sc.Status == ServiceControllerStatus.Stopped)
+                    {
+                        DeleteService(ServiceName);
+                    }
+                    else
+                    {
+                        // Fallback when the controller could not stop the service: ask the sc
+                        // tool, then pause 5 seconds before deleting.
+                        StopService(ServiceName);
+                        Thread.Sleep(timeOut);
+                        DeleteService(ServiceName);
+                    }
+                }
+                // Runs whether or not the service existed, so a leftover driver file is still
+                // removed.
+                if (File.Exists(DriverName))
+                {
+                    Console.WriteLine("Starting to delete {0}", DriverName);
+                    File.Delete(DriverName);
+                }
+            }
+            catch (Exception ex)
+            {
+                // Any exception ends the run here, so later steps are skipped; for example, a
+                // failed service delete leaves the driver file in place.
+                Console.WriteLine(ex.ToString());
+            }
+        }
+        
+        static void StopService(string SrvName)
+        {
+            TimeSpan timeOut = TimeSpan.FromMilliseconds(3000);
+            var ProcSrvStp = new ProcessStartInfo("sc");
+            Console.WriteLine("Starting to stop Service [{0}]", SrvName);
+            ProcSrvStp.Arguments = string.Format("stop \"{0}\"", SrvName).Trim();
+            ProcSrvStp.RedirectStandardOutput = true;
+            ProcSrvStp.UseShellExecute = false;
+            Process UnSrv = Process.Start(ProcSrvStp);
+            // Output is read only after the wait, which is capped at 3 seconds.
+            UnSrv.WaitForExit((int)timeOut.TotalMilliseconds);
+            Console.WriteLine(UnSrv.StandardOutput.ReadToEnd().ToString());
+            // A non-zero sc exit code becomes an exception, which Main reports.
+            if (UnSrv.ExitCode != 0)
+            {
+                throw new Exception(string.Format("Service stop for Windows Service {0} failed.", SrvName));
+            }
+        }
+        static void DeleteService(string SrvName)
+        {
+            TimeSpan timeOut = TimeSpan.FromMilliseconds(3000);
+            var ProcSrvStp = new ProcessStartInfo("sc");
+            Console.WriteLine("Starting to delete Service [{0}]", SrvName);
+            ProcSrvStp.Arguments = string.Format("delete \"{0}\"", SrvName).Trim();
+            ProcSrvStp.RedirectStandardOutput = true;
+            ProcSrvStp.UseShellExecute = false;
+            Process UnSrv = Process.Start(ProcSrvStp);
+            UnSrv.WaitForExit((int)timeOut.TotalMilliseconds);
+            Console.WriteLine(UnSrv.StandardOutput.ReadToEnd().ToString());
+            if (UnSrv.ExitCode != 0)
+            {
+                throw new Exception(string.Format("Service delete for Windows Service {0} failed.", SrvName));
+            }
+        }
+        static bool serviceExists(string ServiceName)
+        {
+            // GetDevices lists only driver services, so a regular service with this name is not
+            // found; the name match is case-sensitive.
+            return ServiceController.GetDevices().Any(serviceController => serviceController.ServiceName.Equals(ServiceName));
+        }
+    }
+}
