@@ -2,7 +2,6 @@ using BravaRex.XmpCommon;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
-using static BravaRex.Common.ControlIdHelper;
 
 namespace BravaRex.Common
 {

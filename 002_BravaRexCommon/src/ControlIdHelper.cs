@@ -206,7 +206,7 @@ namespace BravaRex.Common
         public const uint RealTimeMemoryTuning = 194;
         /// <summary>
         /// The number of RealTimeMemoryControls members (37 today). Adding an enum member changes
-        /// this count and so changes GetRTMControlName.
+        /// this count and so the length of RTMemoryBroadcastControls.
         /// </summary>
         public static readonly int RealTimeControlCount = Enum.GetNames(typeof(RealTimeMemoryControls)).Length;
         /// <summary>
@@ -404,14 +404,14 @@ namespace BravaRex.Common
         // Start of range dedicated to RTM spanning 35000-39999
         private const uint MemoryPointTimingControlsBase = 35000;
         /// <summary>
-        /// Names a memory-point timing id from its offset past 35000, taken modulo the enum member
-        /// count. For example 35005 gives offset 5, which is RRDsg.
+        /// Names a memory-point timing id from its offset past 35000, taken modulo the 200 ids of a
+        /// point. For example 35005 and 35205 both give offset 5, which is RRDsg.
         /// </summary>
         public static string GetRTMControlName(uint id)
         {
             // An id below 35000 gives a negative offset, and the remainder stays negative.
             int idInt = (int)id - (int)MemoryPointTimingControlsBase;
-            int controlValue = idInt % RealTimeControlCount;
+            int controlValue = idInt % MAX_NUM_REAL_TIME_MEMORY_TIMINGS;
             // A value with no enum member formats as its number, not a name.
             return ((RealTimeMemoryControls)controlValue).ToString();
         }
@@ -510,6 +510,11 @@ namespace BravaRex.Common
         /// can grow to 200 timings without shifting the next point.
         /// </summary>
         private const int MAX_NUM_REAL_TIME_MEMORY_TIMINGS = 200;
+
+        /// <summary>
+        /// Memory points are numbered 1 to 4.
+        /// </summary>
+        public const int MaxNumRealTimeMemoryPoints = 4;
 
         // Legacy broadcast real-time memory controls start at 6000
         public const int RTMemoryBroadcastBase = 6000;

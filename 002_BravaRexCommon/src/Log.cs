@@ -437,7 +437,7 @@ namespace BravaRex.Common
 
         private const uint DefaultLoggingLevel = (uint)LoggingType.Important;
         // Registry constants
-        private const string XtuRegPath = @"SOFTWARE\Intel\XTU";
+        internal const string XtuRegPath = @"SOFTWARE\Intel\XTU";
         private const string LoggingLevelKey = "LoggingLevel";
         private const string DisableLoggingKey = "DisableLogging";
         // Format Strings

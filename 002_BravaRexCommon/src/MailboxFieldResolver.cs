@@ -338,7 +338,7 @@ public class MailboxFieldResolver
                                           .ReadCommandIs(MailboxCommand.OCCapabilityRead).Param1Is(2).OffsetIs(10)
                                           .LengthIs(1).SupportedByAll);
 
-            fields.Add(MailboxFieldInfo.DescribedAs.IdIs(0x55).NameIs("System Agent Voltage Supported")
+            fields.Add(MailboxFieldInfo.DescribedAs.IdIs(0x56).NameIs("System Agent Voltage Supported")
                                           .ReadCommandIs(MailboxCommand.OCCapabilityRead).Param1Is(4).OffsetIs(9)
                                           .LengthIs(1).SupportedBy(ProcessorFamily.ArrowLake, ProcessorFamily.None, PlatformType.Client));
 

@@ -93,6 +93,18 @@ namespace BravaRex.Common
         /// <summary>
         /// Core P Ratio Limit was set above default_max, raising an exception.
         /// </summary>
-        RatioExceedsLimits
+        RatioExceedsLimits,
+
+        /// <summary>
+        /// The mailbox reported a FIVR error on a client platform: tuning is locked out by the
+        /// hardware.
+        /// </summary>
+        HardwareLockoutClient,
+
+        /// <summary>
+        /// The mailbox reported a FIVR error on a server platform: tuning is locked out by the
+        /// hardware.
+        /// </summary>
+        HardwareLockoutServer
     }
 }

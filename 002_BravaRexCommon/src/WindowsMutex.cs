@@ -24,7 +24,7 @@ namespace BravaRex.Common
             if (!_mutexes.TryGetValue(mutexName, out mutex))
             {
                 // Create it and cache the result.
-                mutex = Win32Methods.CreateMutex(IntPtr.Zero, false, mutexName);
+                mutex = NativeMethods.CreateMutex(IntPtr.Zero, false, mutexName);
                 _mutexes[mutexName] = mutex;
             }
 
@@ -34,7 +34,7 @@ namespace BravaRex.Common
                 // Wait for 100 milliseconds max.
                 // Microsoft Windows (switch from user to user - secondary users for ex) and
                 // OC mailbox allows to take the mutex for just 50ms. Let's make xtu dtt's life easier.
-                int result = Win32Methods.WaitForSingleObject(mutex, 100);
+                int result = NativeMethods.WaitForSingleObject(mutex, 100);
 
                 if (result != 0)          //0x00000000 Successful Mutex acquire
                 {
@@ -65,7 +65,7 @@ namespace BravaRex.Common
                 // Release the mutex if we have a valid handle.
                 if (mutex != IntPtr.Zero)
                 {
-                    Win32Methods.ReleaseMutex(mutex);
+                    NativeMethods.ReleaseMutex(mutex);
                     return;
                 }
             }
@@ -87,7 +87,7 @@ namespace BravaRex.Common
                 // Release the mutex if we have a valid handle.
                 if (mutex != IntPtr.Zero)
                 {
-                    Win32Methods.CloseHandle(mutex);
+                    NativeMethods.CloseHandle(mutex);
                     _mutexes.Remove(mutexName);
                 }
             }

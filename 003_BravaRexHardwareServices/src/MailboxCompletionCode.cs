@@ -31,7 +31,7 @@ namespace BravaRex.HardwareServices
     {
         /// <summary>
         /// Only Pass, UndervoltProtection and FIVRError get their own tuning error; every other
-        /// code, including unnamed numeric values, falls through to UnspecifiedError.
+        /// code, including unnamed numeric values, falls through to UnknownTuningFailure.
         /// </summary>
         public static TuningErrorCode ToTuningErrorCode(this MailboxCompletionCode code, bool isClient)
         {
@@ -46,7 +46,7 @@ namespace BravaRex.HardwareServices
                     // the caller passes isClient.
                     return isClient ? TuningErrorCode.HardwareLockoutClient : TuningErrorCode.HardwareLockoutServer;
             }
-            return TuningErrorCode.UnspecifiedError;
+            return TuningErrorCode.UnknownTuningFailure;
         }
     }
 }
