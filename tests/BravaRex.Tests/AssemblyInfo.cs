@@ -1,0 +1,4 @@
+using Xunit;
+
+// Log, IoC, the trace listeners and ControlValidationManager are process-wide.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
