@@ -17,6 +17,7 @@ namespace BravaRex.Tests
     <PlatformUpdateInfo>
       <Record EntryVersion='1' BrandString='Desktop 9' ProcessorNumber='X9' SkuType='desktop' TargetPL1='125' FusedIccMax='-1' IsOptimizedProcessor='yes' />
       <Record EntryVersion='1' ProcessorNumber='X8' SkuType='DESKTOP' />
+      <Record EntryVersion='2' l='No number' o='1' />
       <Record EntryVersion='1' BrandString='Tablet' ProcessorNumber='T1' SkuType='TABLET' />
       <Record EntryVersion='2' l='Mobile 7' m='M7' o='2' c='52' i='TuningControlUndefinedValue' n='true' />
       <Record EntryVersion='2' l='Odd' m='O1' o='9' />
