@@ -331,14 +331,14 @@ namespace BravaRex.Common
             if (id >= ProcessorCoreTVBTemperatureBaseOld && id < ProcessorCoreTVBTemperatureBaseOld + 28)
             {
                 // The index counts from the start of the range that matched. For example 9058
-                // gives 2. An id in a new P-core range also counts from that range's own base, so
-                // 20000 gives 0.
+                // gives 2. An id in a new P-core range continues after the 28 legacy cores, so
+                // 20000 gives 28.
                 coreIndex = (int)id - ProcessorCoreTVBTemperatureBaseOld;
                 arch = CoreArchitecture.PCore;
             }
             else if (id >= ProcessorCoreTVBTemperatureBaseNew && id < ProcessorCoreTVBTemperatureBaseNew + TvbOffsetRemainderCores)
             {
-                coreIndex = (int)id - ProcessorCoreTVBTemperatureBaseNew;
+                coreIndex = (int)id - ProcessorCoreTVBTemperatureBaseNew + 28;
                 arch = CoreArchitecture.PCore;
             }
             else if (id >= ProcessorCoreTVBTemperature2BaseOld && id < ProcessorCoreTVBTemperature2BaseOld + 28)
@@ -348,7 +348,7 @@ namespace BravaRex.Common
             }
             else if (id >= ProcessorCoreTVBTemperature2BaseNew && id < ProcessorCoreTVBTemperature2BaseNew + TvbOffsetRemainderCores)
             {
-                coreIndex = (int)id - ProcessorCoreTVBTemperature2BaseNew;
+                coreIndex = (int)id - ProcessorCoreTVBTemperature2BaseNew + 28;
                 arch = CoreArchitecture.PCore;
             }
             else if (id >= ProcessorECoreTVBTemperatureBase && id < ProcessorECoreTVBTemperatureBase + 60)
@@ -370,7 +370,7 @@ namespace BravaRex.Common
             }
             else if (id >= ProcessorCoreTVBRatioOffsetBaseNew && id < ProcessorCoreTVBRatioOffsetBaseNew + TvbOffsetRemainderCores)
             {
-                coreIndex = (int)id - ProcessorCoreTVBRatioOffsetBaseNew;
+                coreIndex = (int)id - ProcessorCoreTVBRatioOffsetBaseNew + 28;
                 arch = CoreArchitecture.PCore;
             }
             else if (id >= ProcessorCoreTVBRatioOffset2BaseOld && id < ProcessorCoreTVBRatioOffset2BaseOld + 28)
@@ -380,7 +380,7 @@ namespace BravaRex.Common
             }
             else if (id >= ProcessorCoreTVBRatioOffset2BaseNew && id < ProcessorCoreTVBRatioOffset2BaseNew + TvbOffsetRemainderCores)
             {
-                coreIndex = (int)id - ProcessorCoreTVBRatioOffset2BaseNew;
+                coreIndex = (int)id - ProcessorCoreTVBRatioOffset2BaseNew + 28;
                 arch = CoreArchitecture.PCore;
             }
             else if (id >= ProcessorECoreTVBRatioOffsetBase && id < ProcessorECoreTVBRatioOffsetBase + 60)

@@ -95,8 +95,12 @@ namespace BravaRex.Common
                 // everything else is normal
                 for (int j = 1; j < properties.Count - 1; j++)
                 {
-                    // A header name that matched no member left a null here, and reading
-                    // MemberType from it throws.
+                    // A header name that matched no member left a null here: its cells are skipped.
+                    if (properties[j] == null)
+                    {
+                        continue;
+                    }
+
                     if (properties[j].MemberType == MemberTypes.Field)
                     {
                         var fi = typeof(T).GetField(properties[j].Name, BindingFlags.Public | BindingFlags.Instance);
@@ -191,9 +195,11 @@ namespace BravaRex.Common
                 output = Convert.ChangeType(value.Trim(), pi.PropertyType);
             }
 
-            // SetValue on a boxed value-type instance changes a copy, so for struct T the change
-            // does not reach currentObject.
-            pi.SetValue(currentObject, output);
+            // The item is boxed once and written back, so a property of a struct T is set on
+            // currentObject itself and not on a copy.
+            object boxed = currentObject;
+            pi.SetValue(boxed, output);
+            currentObject = (T)boxed;
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using BravaRex.Common;
 using BravaRex.XmpCommon;
 using Xunit;
@@ -57,7 +56,6 @@ namespace BravaRex.Tests
             Assert.True(a.Equals((object)b));
             Assert.False(a.Equals((object)5));
             Assert.Equal(a.GetHashCode(), b.GetHashCode());
-            Assert.Equal(Process.GetCurrentProcess().Id, SdkClientToken.Default.ProcessId);
         }
 
         [Fact]

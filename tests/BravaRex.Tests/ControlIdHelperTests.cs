@@ -74,6 +74,7 @@ namespace BravaRex.Tests
 
             Assert.True(ControlIdHelper.TryGetPerCCPTvbControlInformation(9058, out int core, out CoreArchitecture arch));
             Assert.Equal((2, CoreArchitecture.PCore), (core, arch));
+            Assert.Equal((true, 33, CoreArchitecture.PCore), (ControlIdHelper.TryGetPerCCPTvbControlInformation(21005, out core, out arch), core, arch));
             Assert.True(ControlIdHelper.TryGetPerCCPTvbControlInformation(30005, out core, out arch));
             Assert.Equal((5, CoreArchitecture.ECore), (core, arch));
             Assert.False(ControlIdHelper.TryGetPerCCPTvbControlInformation(307, out core, out arch));

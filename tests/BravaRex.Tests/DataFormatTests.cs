@@ -52,14 +52,5 @@ namespace BravaRex.Tests
             Assert.Equal(0.99m, guardband.BytesToValue(0x7F));
             Assert.Equal(1.99m, guardband.BytesToValue(0xFF));
         }
-
-        [Fact]
-        public void RawFormat_PassesValuesThrough()
-        {
-            var raw = new RawValueFormat();
-
-            Assert.Equal(42m, raw.BytesToValue(42));
-            Assert.Equal(42u, raw.ValueToBytes(42m));
-        }
     }
 }

@@ -30,6 +30,8 @@ namespace BravaRex.Tests
     {
         public string Name;
         public ProcessorModel Kind;
+
+        public int Count { get; set; }
     }
 
     public class NoDefaultConstructor
@@ -104,21 +106,24 @@ namespace BravaRex.Tests
         }
 
         [Fact]
-        public void FieldColumns_AreSetOnStructRecords()
+        public void FieldAndPropertyColumns_AreSetOnStructRecords()
         {
-            string text = "|Name |Kind|" + Environment.NewLine + "|x    |HX  |" + Environment.NewLine;
+            string text = "|Name |Kind|Count|" + Environment.NewLine + "|x    |HX  |3    |" + Environment.NewLine;
 
             FieldRow row = Assert.Single(TableReader<FieldRow>.ReadItems(text));
 
             Assert.Equal(("x", ProcessorModel.HX), (row.Name, row.Kind));
+            Assert.Equal(3, row.Count);
         }
 
         [Fact]
-        public void BadTables_Throw_AndAMissingResourceIsNull()
+        public void BadTables_Throw_UnknownColumnsAreSkipped_AndAMissingResourceIsNull()
         {
             string misaligned = "|Name|Count|" + Environment.NewLine + "|x|1|extra|" + Environment.NewLine;
+            string unknown = "|Name|Other|" + Environment.NewLine + "|x|y|" + Environment.NewLine;
 
             Assert.Throws<DataMisalignedException>(() => TableReader<Row>.ReadItems(misaligned));
+            Assert.Equal("x", Assert.Single(TableReader<Row>.ReadItems(unknown)).Name);
             Assert.Throws<InvalidOperationException>(() => new PipeSerializer<NoDefaultConstructor>());
             Assert.Null(TableReader<Row>.ReadItems(typeof(PipeTableTests).Assembly, "not-there.txt"));
         }
