@@ -280,9 +280,9 @@ namespace BravaRex.Common
             }
             catch (Exception ex)
             {
-                // A failure inside LogBase is reported through LogError, which calls LogBase
-                // again.
-                LogError("Exception in LogBase : " + ex.ToString());
+                // A failure inside LogBase is reported on the console, not through the trace
+                // listeners that failed.
+                Console.WriteLine("Exception in LogBase : " + ex.ToString());
             }
         }
 

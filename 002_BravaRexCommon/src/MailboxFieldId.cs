@@ -505,8 +505,9 @@ namespace BravaRex.Common
             {
                 if (allIds == null)
                 {
-                    // The HashSet collapses values that appear more than once, such as 0xC8.
-                    allIds = new HashSet<uint>(
+                    // The HashSet collapses values that appear more than once, such as 0xC8. It is
+                    // filled completely before it is published in allIds.
+                    var ids = new HashSet<uint>(
                         typeof(MailboxFieldId)
                         .GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.FlattenHierarchy)
                         .Where(fi => fi.IsLiteral && !fi.IsInitOnly && fi.FieldType == typeof(uint))
@@ -532,9 +533,10 @@ namespace BravaRex.Common
                     {
                         foreach (var item in (ControlIdHelper.RealTimeMemoryControls[])Enum.GetValues(typeof(ControlIdHelper.RealTimeMemoryControls)))
                         {
-                            allIds.Add(GetRTMemoryPointControl(item, pointIndex));
+                            ids.Add(GetRTMemoryPointControl(item, pointIndex));
                         }
                     }
+                    allIds = ids;
                 }
                 return allIds;
             }

@@ -640,13 +640,14 @@ public class MailboxFieldResolver
             fields.Add(
                 MailboxFieldInfo.DescribedAs.IdIs(0x41).NameIs("Processor Graphics IccMax")
                                 .ReadCommandIs(MailboxCommand.ICCMaxRead).WriteCommandIs(MailboxCommand.ICCMaxWrite)
-                                .OffsetIs(0).DataFormatIs(new QDecimalValueFormat("U9.2", 1, 15)).LengthIs(11)
+                                .Param2Is(1).OffsetIs(0).DataFormatIs(new QDecimalValueFormat("U9.2", 1, 15)).LengthIs(11)
                                 .SupportedBy(ProcessorFamily.ArrowLake, ProcessorFamily.None, PlatformType.Client));
             fields.Add(
                 MailboxFieldInfo.DescribedAs.IdIs(0x3E).NameIs("ProcessorCoreIccMaxVRAddress")
                                 .ReadCommandIs(MailboxCommand.ICCMaxVRRead).Param1Is(0).OffsetIs(8).LengthIs(4)
                                 .SupportedBy(ProcessorFamily.ArrowLake, ProcessorFamily.None, PlatformType.Client));
 
+            // The Icc Max commands take the domain in Param2, with the domain numbers above.
             fields.Add(MailboxFieldInfo.DescribedAs.IdIs(0x1BB).NameIs("Unlimited Icc Max")
                                           .ReadCommandIs(MailboxCommand.ICCMaxRead)
                                           .WriteCommandIs(MailboxCommand.ICCMaxWrite).Param2Is(0).OffsetIs(31)
@@ -654,22 +655,22 @@ public class MailboxFieldResolver
 
             fields.Add(MailboxFieldInfo.DescribedAs.IdIs(0x1BC).NameIs("Unlimited Icc Max (SA)")
                                           .ReadCommandIs(MailboxCommand.ICCMaxRead)
-                                          .WriteCommandIs(MailboxCommand.ICCMaxWrite).Param2Is(0).OffsetIs(31)
+                                          .WriteCommandIs(MailboxCommand.ICCMaxWrite).Param2Is(4).OffsetIs(31)
                                           .LengthIs(1).SupportedBy(ProcessorFamily.ArrowLake, ProcessorFamily.None, PlatformType.Client));
 
             fields.Add(MailboxFieldInfo.DescribedAs.IdIs(0x1BE).NameIs("Unlimited Icc Max (GT Unslice)")
                                           .ReadCommandIs(MailboxCommand.ICCMaxRead)
-                                          .WriteCommandIs(MailboxCommand.ICCMaxWrite).Param2Is(0).OffsetIs(31)
+                                          .WriteCommandIs(MailboxCommand.ICCMaxWrite).Param2Is(3).OffsetIs(31)
                                           .LengthIs(1).SupportedBy(ProcessorFamily.ArrowLake, ProcessorFamily.None, PlatformType.Client));
 
             fields.Add(MailboxFieldInfo.DescribedAs.IdIs(0x1BD).NameIs("Unlimited Icc Max (GT)")
                                           .ReadCommandIs(MailboxCommand.ICCMaxRead)
-                                          .WriteCommandIs(MailboxCommand.ICCMaxWrite).Param2Is(0).OffsetIs(31)
+                                          .WriteCommandIs(MailboxCommand.ICCMaxWrite).Param2Is(1).OffsetIs(31)
                                           .LengthIs(1).SupportedBy(ProcessorFamily.ArrowLake, ProcessorFamily.None, PlatformType.Client));
 
             fields.Add(MailboxFieldInfo.DescribedAs.IdIs(0x1BF).NameIs("Unlimited Icc Max (Ring)")
                                           .ReadCommandIs(MailboxCommand.ICCMaxRead)
-                                          .WriteCommandIs(MailboxCommand.ICCMaxWrite).Param2Is(0).OffsetIs(31)
+                                          .WriteCommandIs(MailboxCommand.ICCMaxWrite).Param2Is(2).OffsetIs(31)
                                           .LengthIs(1).SupportedBy(ProcessorFamily.ArrowLake, ProcessorFamily.None, PlatformType.Client));
 
             fields.Add(MailboxFieldInfo.DescribedAs.IdIs(0x49).NameIs("Graphics Core Fused Max OC Ratio Limit")

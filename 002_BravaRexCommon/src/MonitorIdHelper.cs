@@ -190,11 +190,11 @@ namespace BravaRex.Common
         // Returns the ID in the contiguous set of memory timing monitors, ordered by controller, then channel, then monitor.
         public static uint GetRealTimeMemoryMonitorId(RealTimeMemoryMonitors valueType, int channel, int controller)
         {
-            // Only the upper bound is checked here. Channel values 0 to 3 pass this check, and
-            // controller is not checked at all.
-            if (channel >= 4)
+            // Only the upper bound is checked here. Channel values 0 and 1 pass this check, the two
+            // channels a controller has in the block, and controller is not checked at all.
+            if (channel >= 2)
             {
-                throw new IndexOutOfRangeException(string.Format("Channel {0} requested, but XTU SDK only supports up to channel {1}. Remember, channels are 0-indexed.", channel, 3));
+                throw new IndexOutOfRangeException(string.Format("Channel {0} requested, but XTU SDK only supports up to channel {1}. Remember, channels are 0-indexed.", channel, 1));
             }
             // IDs are laid out controller-major with two channels per controller, matching the
             // naming loop in LoadNames. For example, controller 1, channel 0, tRAS (3) gives

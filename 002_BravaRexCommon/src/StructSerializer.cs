@@ -21,20 +21,23 @@ namespace BravaRex.Common
             // a buffer gives default(T).
             int rawsize = Marshal.SizeOf(typeof(T));
             Contract.Assert(rawData != null, "Input data buffer was null");
-            if (rawData == null || rawData.Length < rawsize)
+            if (rawData == null || rawData.Length - position < rawsize)
             {
                 return default(T);
             }
 
             IntPtr buffer = Marshal.AllocHGlobal(rawsize);
-            // Only the total length is checked, not position plus size, so a large position makes
-            // Copy throw.
-            Marshal.Copy(rawData, position, buffer, rawsize);
-            object retobj = Marshal.PtrToStructure(buffer, typeof(T));
-            // Not freed in a finally, so if PtrToStructure throws, the unmanaged buffer is not
-            // released.
-            Marshal.FreeHGlobal(buffer);
-            
+            object retobj;
+            try
+            {
+                Marshal.Copy(rawData, position, buffer, rawsize);
+                retobj = Marshal.PtrToStructure(buffer, typeof(T));
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(buffer);
+            }
+
             return (T)retobj;
         }
 

@@ -352,8 +352,7 @@ namespace BravaRex.Common
                                     var v4ISOUpdateRecord = new ISOUpdateRecord4();
                                     allFieldsParsed = UpdateRecordValuesVersion2(platformBlock, entryVersion, v4ISOUpdateRecord);
                                     allFieldsParsed &= UpdateRecordValuesVersion3(platformBlock, v4ISOUpdateRecord);
-                                    // The version 4 parser can throw on the w attribute, and the
-                                    // outer catch then stops processing all remaining records.
+                                    // A missing or unreadable w attribute discards this record.
                                     allFieldsParsed &= UpdateRecordValuesVersion4(platformBlock, v4ISOUpdateRecord);
 
                                     if (allFieldsParsed && (v4ISOUpdateRecord != null))
@@ -427,9 +426,10 @@ namespace BravaRex.Common
 
         private static bool UpdateRecordValuesVersion4(XElement platformBlock, ISOUpdateRecord4 updateRecord)
         {
-            // Enum.Parse is case-sensitive here and throws on an empty string, so a missing w
-            // attribute aborts the whole record list.
-            updateRecord.IsoType = (IsoType)Enum.Parse(typeof(IsoType), ParseString(platformBlock.Attribute("w")));
+            // The w attribute is matched ignoring case; a missing or unreadable one makes the caller
+            // discard this record alone.
+            bool hasIsoType = Enum.TryParse(ParseString(platformBlock.Attribute("w")), true, out IsoType isoType);
+            updateRecord.IsoType = isoType;
             updateRecord.TargetRingRatio = ParseValue(platformBlock.Attribute("x"));
             updateRecord.TargetFavoredCoreRatio = ParseValue(platformBlock.Attribute("y"));
             updateRecord.FavoredCoreTemp1 = ParseValue(platformBlock.Attribute("z"));
@@ -437,7 +437,7 @@ namespace BravaRex.Common
             updateRecord.FavoredCoreTVBOffset1 = ParseValue(platformBlock.Attribute("bb"));
             updateRecord.FavoredCoreTVBOffset2 = ParseValue(platformBlock.Attribute("cc"));
 
-            return true;
+            return hasIsoType;
         }
 
         /// <summary>

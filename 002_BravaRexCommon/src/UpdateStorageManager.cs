@@ -98,11 +98,14 @@ namespace BravaRex.Common
         {
             get
             {
-                if (this._manifests == null)
+                lock (_manifestLock)
                 {
-                    this._manifests = UpdateManifestParser.ParseManifests(this.UpdateManifest).Manifests;
+                    if (this._manifests == null)
+                    {
+                        this._manifests = UpdateManifestParser.ParseManifests(this.UpdateManifest).Manifests;
+                    }
+                    return this._manifests;
                 }
-                return this._manifests;
             }
         }
 
@@ -249,14 +252,16 @@ namespace BravaRex.Common
         {
             try
             {
-                using (RegistryKey hkcu = Registry.CurrentUser.OpenSubKey("Software\\Intel\\XTU"))
+                // Read from the machine hive, which only administrators can write, and only an
+                // https address is taken, so the override cannot point at a plain-http server.
+                using (RegistryKey hklm = Registry.LocalMachine.OpenSubKey("Software\\Intel\\XTU"))
                 {
-                    if (hkcu == null)
+                    if (hklm == null)
                         return string.Empty;
 
-                    object downloadUrl = hkcu.GetValue("SoftwareUpdateUrl");
+                    object downloadUrl = hklm.GetValue("SoftwareUpdateUrl");
 
-                    if (downloadUrl == null)
+                    if (downloadUrl == null || !Uri.TryCreate(downloadUrl as string, UriKind.Absolute, out Uri uri) || uri.Scheme != Uri.UriSchemeHttps)
                         return string.Empty;
 
                     return (string)downloadUrl;

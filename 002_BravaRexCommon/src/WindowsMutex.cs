@@ -23,9 +23,10 @@ namespace BravaRex.Common
             IntPtr mutex;
             if (!_mutexes.TryGetValue(mutexName, out mutex))
             {
-                // Create it and cache the result.
+                // Create it and cache a valid handle; a failed create is tried again next time.
                 mutex = NativeMethods.CreateMutex(IntPtr.Zero, false, mutexName);
-                _mutexes[mutexName] = mutex;
+                if (mutex != IntPtr.Zero)
+                    _mutexes[mutexName] = mutex;
             }
 
             // Block on the mutex.
@@ -36,7 +37,9 @@ namespace BravaRex.Common
                 // OC mailbox allows to take the mutex for just 50ms. Let's make xtu dtt's life easier.
                 int result = NativeMethods.WaitForSingleObject(mutex, 100);
 
-                if (result != 0)          //0x00000000 Successful Mutex acquire
+                // 0x00000000 Successful Mutex acquire; 0x00000080 WAIT_ABANDONED: its last owner
+                // exited without releasing it, and this thread now owns it.
+                if (result != 0 && result != 0x80)
                 {
                     Log.LogError("Failed to get mutex " + mutexName + ": Timeout");
                     return false;

@@ -40,6 +40,12 @@ namespace BravaRex.Common
             {
                 string xmlFileOutput = SerializeToXml(itemToSerialize);
 
+                // An empty result means the item could not be serialized; the file is left as it is.
+                if (string.IsNullOrEmpty(xmlFileOutput))
+                {
+                    return false;
+                }
+
                 using (StreamWriter writer = File.CreateText(filePath))
                 {
                     if (writer != null)

@@ -126,7 +126,7 @@ namespace BravaRex.Tests
             Assert.Equal(0x7000000Fu, tRas);
             Assert.Equal("Mc1Ch0 tRAS", MonitorIdHelper.MonitorIdToMonitorName(tRas));
             Assert.Equal("Mc1Ch1 tCL", MonitorIdHelper.MonitorIdToMonitorName(tCl));
-            Assert.Throws<IndexOutOfRangeException>(() => MonitorIdHelper.GetRealTimeMemoryMonitorId(MonitorIdHelper.RealTimeMemoryMonitors.tCL, 4, 0));
+            Assert.Throws<IndexOutOfRangeException>(() => MonitorIdHelper.GetRealTimeMemoryMonitorId(MonitorIdHelper.RealTimeMemoryMonitors.tCL, 2, 0));
         }
 
         [Fact]

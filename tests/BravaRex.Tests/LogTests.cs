@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using BravaRex.Common;
 using Xunit;
@@ -22,6 +23,13 @@ namespace BravaRex.Tests
             }
         }
 
+        private sealed class FailingListener : TraceListener
+        {
+            public override void Write(string message) => throw new IOException("disk full");
+
+            public override void WriteLine(string message) => throw new IOException("disk full");
+        }
+
         [Fact]
         public void Messages_ReachTraceListeners_GatedByLevelAndTheDisableSwitch()
         {
@@ -30,6 +38,12 @@ namespace BravaRex.Tests
             uint level = Log.LoggingLevel;
             try
             {
+                var failing = new FailingListener();
+                Trace.Listeners.Insert(0, failing);
+                Log.LoggingLevel = 1;
+                Log.LogError("lost");
+                Trace.Listeners.Remove(failing);
+
                 Log.LoggingLevel = 4;
                 Log.LogInformation("verbose {0}", 1);
                 Assert.Matches(@"^\d{4}/\d\d/\d\d-\d\d:\d\d:[\d.]+\|INFO\] verbose 1$", listener.Lines.Single());

@@ -61,6 +61,11 @@ namespace BravaRex.Tests
             Assert.IsType<RawValueFormat>(Field(MailboxFieldId.IACoreMaxRatio).DataFormat);
             Assert.Equal((4u, 9u), (Field(MailboxFieldId.SAVoltageSupported).Param1, Field(MailboxFieldId.SAVoltageSupported).Offset));
             Assert.DoesNotContain(Fields, f => f.Id == MailboxFieldId.VccIN);
+
+            // Each Icc Max field reaches its own domain: core 0, graphics 1, ring 2, unslice 3, SA 4.
+            uint[] iccMax = { MailboxFieldId.UnlimitedIccMax, MailboxFieldId.ProcessorGraphicsSliceUnlimitedIccMax, MailboxFieldId.ProcessorRingCacheUnlimitedIccMax,
+                MailboxFieldId.ProcessorGraphicsUnsliceUnlimitedIccMax, MailboxFieldId.SystemAgentUnlimitedIccMax, MailboxFieldId.ProcessorCoreIccMax, MailboxFieldId.ProcessorGraphicsSliceIccMax };
+            Assert.Equal(new uint[] { 0, 1, 2, 3, 4, 0, 1 }, iccMax.Select(id => Field(id).Param2));
         }
 
         [Fact]

@@ -74,11 +74,13 @@ namespace BravaRex.Tests
         }
 
         [Fact]
-        public void NullItemAndMissingFile_AreRefused()
+        public void NullOrUnserializableItemAndMissingFile_AreRefused()
         {
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
 
             Assert.False(XmlSerializationHelper.SerializeToFile(path, null));
+            Assert.False(File.Exists(path));
+            Assert.False(XmlSerializationHelper.SerializeToFile(path, new Dictionary<string, int>()));
             Assert.False(File.Exists(path));
             Assert.Null(XmlSerializationHelper.DeserializeFile<Settings>(path));
             Assert.Null(XmlSerializationHelper.DeserializeFile<Settings>(""));

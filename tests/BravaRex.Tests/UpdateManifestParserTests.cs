@@ -23,8 +23,9 @@ namespace BravaRex.Tests
       <Record EntryVersion='2' l='Odd' m='O1' o='9' />
       <Record EntryVersion='3' l='Work 5' m='W5' o='3' p='true' r='52,51,50' s='1,x' />
       <Record EntryVersion='6' l='Future' m='F1' o='1' />
+      <Record EntryVersion='4' l='No type' m='N4' o='1' />
       <Record EntryVersion='4' l='Extreme 4' m='E4' o='1' w='Extreme' x='45' />
-      <Record EntryVersion='5' l='Five' m='F5' o='1' w='Standard' dd='46,45' ee='90' />
+      <Record EntryVersion='5' l='Five' m='F5' o='1' w='standard' dd='46,45' ee='90' />
     </PlatformUpdateInfo>
   </UpgradePackage2>
 </UpdateManifest>";

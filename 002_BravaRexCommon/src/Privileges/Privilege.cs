@@ -74,10 +74,13 @@ namespace BravaRex.Common.Privileges
 
         /// <summary>
         /// Public re-entry point that elevates with the enabled attribute and returns this instance
-        /// so calls can be chained.
+        /// so calls can be chained. It takes the same static lock as ElevatePrivileges.
         /// </summary>
         public IPrivilege Elevate(IEnumerable<string> privileges) {
-            this.Elevate(privileges, PrivilegeConstants.SePrivilegeEnabled);
+            lock (lockObj)
+            {
+                this.Elevate(privileges, PrivilegeConstants.SePrivilegeEnabled);
+            }
             return this;
 
         }
@@ -258,15 +261,19 @@ namespace BravaRex.Common.Privileges
                             throw new InvalidPrivilegeException(privilege, new Exception("LookupPrivilegeValue failed"));
                         }
                     }
-                    EnablePrivileges(elevatedPrivileges);
+                    if (!EnablePrivileges(elevatedPrivileges))
+                    {
+                        throw new PrivilegeElevationException();
+                    }
                 }
                 catch (Exception ex)
                 {
-                    // Failures, including an unknown privilege name, are logged and the collected
-                    // entries are disabled. The exception is not rethrown, so ElevatePrivileges
-                    // returns normally in that case.
+                    // Failures, including an unknown privilege name or a failed enable, are logged,
+                    // the collected entries are disabled and the exception is rethrown, so
+                    // ElevatePrivileges disposes the instance and its caller sees the failure.
                     Log.LogError(ex + "Failure during privilege elevation.");
                     DisablePrivileges(elevatedPrivileges);
+                    throw;
                 }
             }
         }
@@ -337,7 +344,9 @@ namespace BravaRex.Common.Privileges
                 bool result = true;
                 if (privilegesList.Count > 0)
                 {
-                    result = SetPrivilege(privilegesList, true);
+                    // Only the listed entries are disabled, by setting their attributes to 0;
+                    // privileges held before stay enabled.
+                    result = SetPrivilege(privilegesList.Select(p => new LUID_AND_ATTRIBUTES { Luid = p.Luid, Attributes = 0 }).ToList(), false);
                     if (result)
                         RecordRemovedPermissions(privilegesList);
                 }
@@ -372,8 +381,7 @@ namespace BravaRex.Common.Privileges
         private static object lockObj = new object();
 
         /// <summary>
-        /// These static dictionaries are shared across threads and are touched without a lock
-        /// whenever Elevate is called directly on an instance.
+        /// These static dictionaries are shared across threads and are touched only under lockObj.
         /// </summary>
         private static readonly Dictionary<string, List<Luid>> grantedPermissionsPerThread = new Dictionary<string, List<Luid>>();
         private static readonly Dictionary<string, Luid> privilegeNameToLuid = new Dictionary<string, Luid>();

@@ -179,14 +179,17 @@ namespace BravaRex.Common.ProcessWatcher
         private static IEnumerable<ManagementBaseObject> WmiSendQuery(string query)
         {
             using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(@"root\CIMV2", query))
+            using (ManagementObjectCollection results = searcher.Get())
             {
-                return searcher.Get().OfType<ManagementBaseObject>();
+                return results.OfType<ManagementBaseObject>().ToList();
             }
         }
 
         private void StartedEventWatcherEventArrived(object sender, EventArrivedEventArgs e)
         {
-            ProcessState state = GetProcessState((string)e.NewEvent["ProcessName"]).First();
+            // Looked up by the started process's own id; one that has already exited is reported
+            // with the id and name the event carries, as the stopped event does.
+            ProcessState state = GetProcessState((uint)e.NewEvent["ProcessID"]) ?? new ProcessState() { Id = (uint)e.NewEvent["ProcessID"], Name = (string)e.NewEvent["ProcessName"] };
             ThreadPool.QueueUserWorkItem(ctx => this.ProcessStarted(this, new ProcessEventArgs(state)));
         }
 
