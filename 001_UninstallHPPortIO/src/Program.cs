@@ -28,13 +28,23 @@ namespace UninstallHPPortIO
                     if (sc.Status != ServiceControllerStatus.Stopped)
                     {
                         // The condition is checked after each attempt, so i runs 1 to 6: up to six
-                        // stop requests, each waiting at most 5 seconds.
+                        // attempts, each waiting at most 5 seconds. A stop is requested only while
+                        // none is pending, and a wait that times out leads to the next attempt.
                         do
                         {
                             i++;
                             Console.WriteLine("Stopping Service [{0}]....{1} times", ServiceName, i);
-                            sc.Stop();
-                            sc.WaitForStatus(ServiceControllerStatus.Stopped, timeOut);
+                            if (sc.Status != ServiceControllerStatus.StopPending)
+                            {
+                                sc.Stop();
+                            }
+                            try
+                            {
+                                sc.WaitForStatus(ServiceControllerStatus.Stopped, timeOut);
+                            }
+                            catch (System.ServiceProcess.TimeoutException)
+                            {
+                            }
                         }
                         while (sc.Status != ServiceControllerStatus.Stopped && i <= 5);
                     }
@@ -63,8 +73,9 @@ namespace UninstallHPPortIO
             catch (Exception ex)
             {
                 // Any exception ends the run here, so later steps are skipped; for example, a
-                // failed service delete leaves the driver file in place.
+                // failed service delete leaves the driver file in place. The exit code is then 1.
                 Console.WriteLine(ex.ToString());
+                Environment.ExitCode = 1;
             }
         }
         
@@ -76,14 +87,16 @@ namespace UninstallHPPortIO
             ProcSrvStp.Arguments = string.Format("stop \"{0}\"", SrvName).Trim();
             ProcSrvStp.RedirectStandardOutput = true;
             ProcSrvStp.UseShellExecute = false;
-            Process UnSrv = Process.Start(ProcSrvStp);
-            // Output is read only after the wait, which is capped at 3 seconds.
-            UnSrv.WaitForExit((int)timeOut.TotalMilliseconds);
-            Console.WriteLine(UnSrv.StandardOutput.ReadToEnd().ToString());
-            // A non-zero sc exit code becomes an exception, which Main reports.
-            if (UnSrv.ExitCode != 0)
+            using (Process UnSrv = Process.Start(ProcSrvStp))
             {
-                throw new Exception(string.Format("Service stop for Windows Service {0} failed.", SrvName));
+                // Output is read only after the wait, which is capped at 3 seconds.
+                UnSrv.WaitForExit((int)timeOut.TotalMilliseconds);
+                Console.WriteLine(UnSrv.StandardOutput.ReadToEnd().ToString());
+                // A non-zero sc exit code becomes an exception, which Main reports.
+                if (UnSrv.ExitCode != 0)
+                {
+                    throw new Exception(string.Format("Service stop for Windows Service {0} failed.", SrvName));
+                }
             }
         }
         static void DeleteService(string SrvName)
@@ -94,12 +107,14 @@ namespace UninstallHPPortIO
             ProcSrvStp.Arguments = string.Format("delete \"{0}\"", SrvName).Trim();
             ProcSrvStp.RedirectStandardOutput = true;
             ProcSrvStp.UseShellExecute = false;
-            Process UnSrv = Process.Start(ProcSrvStp);
-            UnSrv.WaitForExit((int)timeOut.TotalMilliseconds);
-            Console.WriteLine(UnSrv.StandardOutput.ReadToEnd().ToString());
-            if (UnSrv.ExitCode != 0)
+            using (Process UnSrv = Process.Start(ProcSrvStp))
             {
-                throw new Exception(string.Format("Service delete for Windows Service {0} failed.", SrvName));
+                UnSrv.WaitForExit((int)timeOut.TotalMilliseconds);
+                Console.WriteLine(UnSrv.StandardOutput.ReadToEnd().ToString());
+                if (UnSrv.ExitCode != 0)
+                {
+                    throw new Exception(string.Format("Service delete for Windows Service {0} failed.", SrvName));
+                }
             }
         }
         static bool serviceExists(string ServiceName)
