@@ -24,7 +24,7 @@ namespace UninstallHPPortIO
                     int i = 0;
                     ServiceController sc = new ServiceController();
                     sc.ServiceName = ServiceName;
-                    Console.WriteLine("Current Status of Service [{0}] : {1}", ServiceName, sc.Status.ToString());
+                    Console.WriteLine("Current Status of Service [{0}] : {1}", ServiceName, sc.Status);
                     if (sc.Status != ServiceControllerStatus.Stopped)
                     {
                         // The condition is checked after each attempt, so i runs 1 to 6: up to six
@@ -48,7 +48,7 @@ namespace UninstallHPPortIO
                         }
                         while (sc.Status != ServiceControllerStatus.Stopped && i <= 5);
                     }
-                    Console.WriteLine("Current Status of Service [{0}] : {1}", ServiceName, sc.Status.ToString());
+                    Console.WriteLine("Current Status of Service [{0}] : {1}", ServiceName, sc.Status);
                     if (sc.Status == ServiceControllerStatus.Stopped)
                     {
                         DeleteService(ServiceName);
@@ -82,18 +82,18 @@ namespace UninstallHPPortIO
         static void StopService(string SrvName)
         {
             TimeSpan timeOut = TimeSpan.FromMilliseconds(3000);
-            var ProcSrvStp = new ProcessStartInfo("sc");
+            var scStartInfo = new ProcessStartInfo("sc");
             Console.WriteLine("Starting to stop Service [{0}]", SrvName);
-            ProcSrvStp.Arguments = string.Format("stop \"{0}\"", SrvName).Trim();
-            ProcSrvStp.RedirectStandardOutput = true;
-            ProcSrvStp.UseShellExecute = false;
-            using (Process UnSrv = Process.Start(ProcSrvStp))
+            scStartInfo.Arguments = string.Format("stop \"{0}\"", SrvName).Trim();
+            scStartInfo.RedirectStandardOutput = true;
+            scStartInfo.UseShellExecute = false;
+            using (Process scProcess = Process.Start(scStartInfo))
             {
                 // Output is read only after the wait, which is capped at 3 seconds.
-                UnSrv.WaitForExit((int)timeOut.TotalMilliseconds);
-                Console.WriteLine(UnSrv.StandardOutput.ReadToEnd().ToString());
+                scProcess.WaitForExit((int)timeOut.TotalMilliseconds);
+                Console.WriteLine(scProcess.StandardOutput.ReadToEnd());
                 // A non-zero sc exit code becomes an exception, which Main reports.
-                if (UnSrv.ExitCode != 0)
+                if (scProcess.ExitCode != 0)
                 {
                     throw new Exception(string.Format("Service stop for Windows Service {0} failed.", SrvName));
                 }
@@ -102,16 +102,16 @@ namespace UninstallHPPortIO
         static void DeleteService(string SrvName)
         {
             TimeSpan timeOut = TimeSpan.FromMilliseconds(3000);
-            var ProcSrvStp = new ProcessStartInfo("sc");
+            var scStartInfo = new ProcessStartInfo("sc");
             Console.WriteLine("Starting to delete Service [{0}]", SrvName);
-            ProcSrvStp.Arguments = string.Format("delete \"{0}\"", SrvName).Trim();
-            ProcSrvStp.RedirectStandardOutput = true;
-            ProcSrvStp.UseShellExecute = false;
-            using (Process UnSrv = Process.Start(ProcSrvStp))
+            scStartInfo.Arguments = string.Format("delete \"{0}\"", SrvName).Trim();
+            scStartInfo.RedirectStandardOutput = true;
+            scStartInfo.UseShellExecute = false;
+            using (Process scProcess = Process.Start(scStartInfo))
             {
-                UnSrv.WaitForExit((int)timeOut.TotalMilliseconds);
-                Console.WriteLine(UnSrv.StandardOutput.ReadToEnd().ToString());
-                if (UnSrv.ExitCode != 0)
+                scProcess.WaitForExit((int)timeOut.TotalMilliseconds);
+                Console.WriteLine(scProcess.StandardOutput.ReadToEnd());
+                if (scProcess.ExitCode != 0)
                 {
                     throw new Exception(string.Format("Service delete for Windows Service {0} failed.", SrvName));
                 }
