@@ -544,26 +544,25 @@ namespace BravaRex.Common
         private const int ProcessorECoreTVBTemperature2Base = 31000;
 
         /// <summary>
-        /// The literal bases must match the private constants above: 28 legacy cores, then 32 new
-        /// cores.
+        /// 28 legacy cores, then 32 new cores.
         /// </summary>
         private static IReadOnlyList<uint> _ProcessorCoreTVBRatioOffset =
-            Enumerable.Range(9000, 28).Concat(Enumerable.Range(20000, 32)).
+            Enumerable.Range(ProcessorCoreTVBRatioOffsetBaseOld, 28).Concat(Enumerable.Range(ProcessorCoreTVBRatioOffsetBaseNew, 32)).
             Select(i => (uint)i).ToList();
         public static IReadOnlyList<uint> ProcessorCoreTVBRatioOffset => _ProcessorCoreTVBRatioOffset;
 
         private static IReadOnlyList<uint> _ProcessorCoreTVBRatioOffset2 =
-            Enumerable.Range(9028, 28).Concat(Enumerable.Range(21000, 32)).
+            Enumerable.Range(ProcessorCoreTVBRatioOffset2BaseOld, 28).Concat(Enumerable.Range(ProcessorCoreTVBRatioOffset2BaseNew, 32)).
             Select(i => (uint)i).ToList();
         public static IReadOnlyList<uint> ProcessorCoreTVBRatioOffset2 => _ProcessorCoreTVBRatioOffset2;
 
         private static IReadOnlyList<uint> _ProcessorCoreTVBTemperature =
-            Enumerable.Range(9056, 28).Concat(Enumerable.Range(22000, 32)).
+            Enumerable.Range(ProcessorCoreTVBTemperatureBaseOld, 28).Concat(Enumerable.Range(ProcessorCoreTVBTemperatureBaseNew, 32)).
             Select(i => (uint)i).ToList();
         public static IReadOnlyList<uint> ProcessorCoreTVBTemperature => _ProcessorCoreTVBTemperature;
 
         private static IReadOnlyList<uint> _ProcessorCoreTVBTemperature2 =
-            Enumerable.Range(9084, 28).Concat(Enumerable.Range(23000, 32)).
+            Enumerable.Range(ProcessorCoreTVBTemperature2BaseOld, 28).Concat(Enumerable.Range(ProcessorCoreTVBTemperature2BaseNew, 32)).
             Select(i => (uint)i).ToList();
         public static IReadOnlyList<uint> ProcessorCoreTVBTemperature2 => _ProcessorCoreTVBTemperature2;
 
@@ -1062,7 +1061,7 @@ namespace BravaRex.Common
             loaded = true;
 
             // Start of Performance
-            Name(0xD0000000, "MaxNonTurboFrequency");
+            Name(MaxNonTurboFrequency, "MaxNonTurboFrequency");
             Name(MemoryFrequency, "MemoryFrequency");
             Name(MaxTurboFrequency, "MaxTurboFrequency");
             Name(QpiDataRate, "QpiDataRate");
@@ -1234,8 +1233,8 @@ namespace BravaRex.Common
         #region LockedPart
         // Allow list of controls which can still be tuned or read on a locked part
         private static readonly Dictionary<string, List<uint>> LockedPartControlsAllowlistDict = new Dictionary<string, List<uint>> {
-            {"Tunable", new List<uint>(new List<uint>{ 102, 47, 48, 49, 66, 106, 104,105, 103, 10011 }.Concat(MemoryPointTimingControls)) },
-            { "ReadOnly", new List<uint>(new List<uint> { 1, 32005, 88, 2, 34, 26, 78, 77, 79, 82,81,83,10002, 10003, 10004, 10007, 10008, 10009, 32001, 32003, 32002, 114, 115 }.Concat(CoreMaxTurboRatio).Concat(EfficientCoreMaxTurboRatio).Concat(ProcessorCoreRatioLimit).Concat(EfficientCoreRatioLimits).Concat(ProcessorCoreVoltageOverride).Concat(ProcessorCoreVoltageOffset).Concat(ProcessorCoreVoltageMode).Concat(EfficientCoreVoltageOverrides).Concat(EfficientCoreVoltageOffsets).Concat(EfficientCoreVoltageModes).Concat(ControlIdHelper.GetXmpControls()).Concat(MemoryPointFrequencies)) },
+            {"Tunable", new List<uint>(new List<uint>{ ProcessorCoreIccMax, TurboPackageTdpShort, TurboPackageTdpExtended, TurboPackageTdpShortEnable, TurboExtendedTimeWindow, ProcessorRingCacheIccMax, ProcessorGraphicsSliceIccMax, ProcessorGraphicsUnsliceIccMax, SystemAgentIccMax, RTMemoryPointSelection }.Concat(MemoryPointTimingControls)) },
+            { "ReadOnly", new List<uint>(new List<uint> { HostClockFrequency, SoCReferenceClockFrequency, IaCoreVoltageMode, CpuVoltageOverride, CpuVoltageOffset, TurboModeEnable, RingVoltageMode, RingVoltageOverride, RingVoltageOffset, GraphicsCoreVoltageMode, GraphicsCoreVoltageOverride, GraphicsCoreVoltageOffset, EfficientCoresCacheVoltageOverride, EfficientCoresCacheVoltageOffset, EfficientCoresCacheVoltageMode, VccIOVoltageOverride, VccIOVoltageOffset, VccIOVoltageMode, SAFabricVoltageOverride, SAFabricVoltageOffset, SAFabricVoltageMode, AVX2NegativeCoreRatioOffset, AVX512NegativeCoreRatioOffset }.Concat(CoreMaxTurboRatio).Concat(EfficientCoreMaxTurboRatio).Concat(ProcessorCoreRatioLimit).Concat(EfficientCoreRatioLimits).Concat(ProcessorCoreVoltageOverride).Concat(ProcessorCoreVoltageOffset).Concat(ProcessorCoreVoltageMode).Concat(EfficientCoreVoltageOverrides).Concat(EfficientCoreVoltageOffsets).Concat(EfficientCoreVoltageModes).Concat(ControlIdHelper.GetXmpControls()).Concat(MemoryPointFrequencies)) },
         };
 
         public static Dictionary<string, List<uint>> GetLockedPartControlsAllowlist()
