@@ -1185,7 +1185,7 @@ namespace BravaRex.Common
             }
 
             // Ring Ratio
-            Name(RingToCoreOffsetDisable, $"Ring to Core Offset Disable");
+            Name(RingToCoreOffsetDisable, "Ring to Core Offset Disable");
 
             // Set SA Fabric Control Ids
             Name(SAFabricRatio, "SA Fabric Ratio");
@@ -1217,7 +1217,7 @@ namespace BravaRex.Common
 
             IEnumerable<RealTimeMemoryControls> allMemoryControls = Enum.GetValues(typeof(ControlIdHelper.RealTimeMemoryControls)).Cast<RealTimeMemoryControls>();
             // Points are numbered from 1 to 4, matching GetRTMemoryPointTimingControlId.
-            for (int points = 1; points <= 4; points++)
+            for (int points = 1; points <= MaxNumRealTimeMemoryPoints; points++)
             {
                 // per-point controls
                 foreach (RealTimeMemoryControls control in allMemoryControls)
@@ -1398,20 +1398,20 @@ namespace BravaRex.Common
         public static uint GetRTMemoryPointTimingControlId(RealTimeMemoryControls controlType, int pointIndex)
         {
             // Points are numbered from 1 to 4. Anything else throws before an id is computed.
-            if (pointIndex <= 0 || pointIndex > 4)
+            if (pointIndex <= 0 || pointIndex > MaxNumRealTimeMemoryPoints)
             {
                 throw new ArgumentException("pointIndex must be > 0 and <= 4");
             }
             uint i = (uint)pointIndex - 1;
             // For example point 2 with RAS gives 35000 + 1 * 200 + 3 = 35203.
-            return (uint)(MemoryPointTimingControlsBase + (i * (MAX_NUM_REAL_TIME_MEMORY_TIMINGS)) + (uint)controlType);
+            return MemoryPointTimingControlsBase + (i * MAX_NUM_REAL_TIME_MEMORY_TIMINGS) + (uint)controlType;
         }
 
         public static bool IsMemoryPointTimingControl(uint controlId)
         {
             // The range covers all 800 slots (35000..35799), including slots that have no enum
             // member.
-            if (controlId >= MemoryPointTimingControlsBase && controlId < MemoryPointTimingControlsBase + (4 * MAX_NUM_REAL_TIME_MEMORY_TIMINGS))
+            if (controlId >= MemoryPointTimingControlsBase && controlId < MemoryPointTimingControlsBase + (MaxNumRealTimeMemoryPoints * MAX_NUM_REAL_TIME_MEMORY_TIMINGS))
             {
                 return true;
             }
@@ -1443,7 +1443,7 @@ namespace BravaRex.Common
         {
             // For example slot 2, profile 1, tCL gives 100000 + 2 * 1000 + 1 * 100 + 5 = 102105.
             // No range check is made on slot or profile.
-            return (uint)(XmpControlsBase + (slotIndex * MAX_NUM_XMP_CONTROLS_PER_SLOT) + (profileIndex * MAX_NUM_XMP_CONTROLS_PER_PROFILE) + (uint)controlType);
+            return XmpControlsBase + (slotIndex * MAX_NUM_XMP_CONTROLS_PER_SLOT) + (profileIndex * MAX_NUM_XMP_CONTROLS_PER_PROFILE) + (uint)controlType;
         }
 
         /// <summary>
@@ -1527,7 +1527,7 @@ namespace BravaRex.Common
 
         private static IReadOnlyList<uint> __ProcessorECoreParking => Enumerable.Range(ProcessorECoreParkBase, 60).Select(i => (uint)i).ToList();
 
-        private static IReadOnlyList<uint> __MemoryPointFrequencies => Enumerable.Range((int)RealTimeMemoryPointFrequenciesBase, 4).Select(i => (uint)i).ToList();
+        private static IReadOnlyList<uint> __MemoryPointFrequencies => Enumerable.Range((int)RealTimeMemoryPointFrequenciesBase, MaxNumRealTimeMemoryPoints).Select(i => (uint)i).ToList();
 
         public static bool IsMemoryPointFrequencyControl(string controlIdStr)
         {
@@ -1548,6 +1548,6 @@ namespace BravaRex.Common
 
         #endregion
 
-        private static IReadOnlyList<uint> __MemoryPointTimingControls => Enumerable.Range((int)MemoryPointTimingControlsBase, 4 * MAX_NUM_REAL_TIME_MEMORY_TIMINGS).Select(i => (uint)i).ToList();
+        private static IReadOnlyList<uint> __MemoryPointTimingControls => Enumerable.Range((int)MemoryPointTimingControlsBase, MaxNumRealTimeMemoryPoints * MAX_NUM_REAL_TIME_MEMORY_TIMINGS).Select(i => (uint)i).ToList();
     }
 }
