@@ -490,7 +490,7 @@ public class MailboxFieldResolver
 
                 // This is the per-core floor for the core domain, with Param2 0. It also needs
                 // floor support, which is added to the per-core check below.
-                var fieldInfo2 = MailboxFieldInfo.DescribedAs.IdIs(MailboxFieldId.ProcessorCoreVoltageOverrideFloor[coreIndex])
+                var floorFieldInfo = MailboxFieldInfo.DescribedAs.IdIs(MailboxFieldId.ProcessorCoreVoltageOverrideFloor[coreIndex])
                                                 .NameIs(string.Format("Processor Core {0} Voltage Override Floor", coreIndex))
                                                 .ReadCommandIs(MailboxCommand.VoltageFloorRead)
                                                 .LengthIs(12).DataFormatIs(voltageFormat)
@@ -501,24 +501,24 @@ public class MailboxFieldResolver
                 AddAppropriatePlatformSupportForPerCoreMailboxFields(fieldInfo, coreIndex,
                                                                    info => info.SupportsPerCoreVoltage);
 
-                AddAppropriatePlatformSupportForPerCoreMailboxFields(fieldInfo2, coreIndex,
+                AddAppropriatePlatformSupportForPerCoreMailboxFields(floorFieldInfo, coreIndex,
                                                                    info => info.SupportsPerCoreVoltage && info.SupportsOCMBVoltageFloorCommand);
 
                 fields.Add(fieldInfo);
-                fields.Add(fieldInfo2);
+                fields.Add(floorFieldInfo);
 
 
                 // The maximum voltage is read with Param1 0, the core domain, and placed at bits 0
                 // to 11 rather than at the target position.
-                var fieldInfo3 = MailboxFieldInfo.DescribedAs.IdIs(MailboxFieldId.ProcessorVoltageOverrideMaximum[coreIndex])
+                var maximumFieldInfo = MailboxFieldInfo.DescribedAs.IdIs(MailboxFieldId.ProcessorVoltageOverrideMaximum[coreIndex])
                                                  .NameIs(string.Format("Processor Core {0} Voltage Override max", coreIndex))
                                                  .ReadCommandIs(MailboxCommand.MaximumVoltageLimitRead)
                                                  .Param1Is(0).OffsetIs(0).LengthIs(12).DataFormatIs(voltageFormat);
 
-                AddAppropriatePlatformSupportForPerCoreMailboxFields(fieldInfo3, coreIndex,
+                AddAppropriatePlatformSupportForPerCoreMailboxFields(maximumFieldInfo, coreIndex,
                                                                    info => info.SupportsPerCoreVoltage);
 
-                fields.Add(fieldInfo3);
+                fields.Add(maximumFieldInfo);
 
 
                 // The granular ratio index is 3 bits wide, so it holds values 0 to 7.
@@ -560,7 +560,7 @@ public class MailboxFieldResolver
                                             .LengthIs(11).DataFormatIs(voltageOffsetFormat);
 
 
-                fieldInfo2 = MailboxFieldInfo.DescribedAs.IdIs(MailboxFieldId.ProcessorCoreVoltageOffsetFloor[coreIndex])
+                floorFieldInfo = MailboxFieldInfo.DescribedAs.IdIs(MailboxFieldId.ProcessorCoreVoltageOffsetFloor[coreIndex])
                                             .NameIs(string.Format("Processor Core {0} Voltage Offset Floor", coreIndex))
                                             .ReadCommandIs(MailboxCommand.VoltageFloorRead)
                                             .Param1Is(17).OffsetIs(21)
@@ -571,11 +571,11 @@ public class MailboxFieldResolver
                 AddAppropriatePlatformSupportForPerCoreMailboxFields(fieldInfo, coreIndex,
                                                                    info => info.SupportsPerCoreVoltage);
 
-                AddAppropriatePlatformSupportForPerCoreMailboxFields(fieldInfo2, coreIndex,
+                AddAppropriatePlatformSupportForPerCoreMailboxFields(floorFieldInfo, coreIndex,
                                                                    info => info.SupportsPerCoreVoltage && info.SupportsOCMBVoltageFloorCommand);
 
                 fields.Add(fieldInfo);
-                fields.Add(fieldInfo2);
+                fields.Add(floorFieldInfo);
 
                 fieldInfo =
     MailboxFieldInfo.DescribedAs.IdIs(MailboxFieldId.ProcessorCoreVoltageMode[coreIndex])
