@@ -100,15 +100,13 @@ namespace BravaRex.Common.Privileges
             if (HasRecordedPrivilege(luid))
                 return true;
 
-            const int ERROR_NO_TOKEN = 1008; // From https://msdn.microsoft.com/en-us/library/windows/desktop/ms681382(v=vs.85).aspx 
             int rc = NativeMethodsWrapper.OpenThreadToken(NativeMethodsWrapper.GetCurrentThread(), PrivilegeConstants.TokenQuery, true, out var hToken);
             // A thread that is not impersonating has no thread token, and OpenThreadToken reports
             // error 1008. Impersonating self gives it a copy of the process token, after which the
             // open is retried once.
-            if (rc == ERROR_NO_TOKEN)
+            if (rc == ErrorNoToken)
             {
-                bool flag = NativeMethodsWrapper.ImpersonateSelf(SECURITY_IMPERSONATION_LEVEL.SecurityImpersonation);
-                if (flag)
+                if (NativeMethodsWrapper.ImpersonateSelf(SECURITY_IMPERSONATION_LEVEL.SecurityImpersonation))
                 {
                     Log.LogInformation("Couldn't find access token for thread. Impersonating thread to acquire token.");
                     rc = NativeMethodsWrapper.OpenThreadToken(NativeMethodsWrapper.GetCurrentThread(), PrivilegeConstants.TokenQuery, true, out hToken);
@@ -149,9 +147,7 @@ namespace BravaRex.Common.Privileges
             {
                 // The handle is closed on every path after a successful open, including when the
                 // check fails. A failed close is only logged and never changes the result.
-                bool rc1 = NativeMethodsWrapper.CloseHandle(hToken);
-
-                if (!rc1)
+                if (!NativeMethodsWrapper.CloseHandle(hToken))
                 {
                     Log.LogError("Close handle failed for Privileges");
                 }
@@ -184,14 +180,12 @@ namespace BravaRex.Common.Privileges
         private static bool SetPrivilege(IList<LUID_AND_ATTRIBUTES> privilegesList, bool disable)
         {
             int rc;
-            const int ERROR_NO_TOKEN = 1008; // From https://msdn.microsoft.com/en-us/library/windows/desktop/ms681382(v=vs.85).aspx 
             // Adjusting privileges needs TOKEN_ADJUST_PRIVILEGES in addition to TOKEN_QUERY on the
             // handle.
             rc = NativeMethodsWrapper.OpenThreadToken(NativeMethodsWrapper.GetCurrentThread(), PrivilegeConstants.TokenQuery | PrivilegeConstants.TokenAdjustPrivileges, true, out var hToken);
-            if (rc == ERROR_NO_TOKEN)
+            if (rc == ErrorNoToken)
             {
-                bool flag = NativeMethodsWrapper.ImpersonateSelf(SECURITY_IMPERSONATION_LEVEL.SecurityImpersonation);
-                if (flag)
+                if (NativeMethodsWrapper.ImpersonateSelf(SECURITY_IMPERSONATION_LEVEL.SecurityImpersonation))
                 {
                     Log.LogInformation("Couldn't find access token for thread. Impersonating thread to acquire token.");
                     rc = NativeMethodsWrapper.OpenThreadToken(NativeMethodsWrapper.GetCurrentThread(), PrivilegeConstants.TokenQuery | PrivilegeConstants.TokenAdjustPrivileges, true, out hToken);
@@ -224,9 +218,7 @@ namespace BravaRex.Common.Privileges
             }
             finally
             {
-                bool rc1 = NativeMethodsWrapper.CloseHandle(hToken);
-
-                if (!rc1)
+                if (!NativeMethodsWrapper.CloseHandle(hToken))
                 {
                     Log.LogError("Close handle failed for Privileges");
                 }
