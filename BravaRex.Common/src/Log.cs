@@ -384,14 +384,14 @@ namespace BravaRex.Common
         private static uint GetLoggingLevel()
         {
             uint dLogLevel = DefaultLoggingLevel;
-            RegistryKey view_analyze_key = null;
+            RegistryKey xtuRegKey = null;
 
             try
             {
-                view_analyze_key = Registry.CurrentUser.OpenSubKey(XtuRegPath, true);
-                if (view_analyze_key != null)
+                xtuRegKey = Registry.CurrentUser.OpenSubKey(XtuRegPath, true);
+                if (xtuRegKey != null)
                 {
-                    int xtuLogLevel = (view_analyze_key.GetValue(LoggingLevelKey) is int) ? (int)view_analyze_key.GetValue(LoggingLevelKey) : (int)DefaultLoggingLevel;
+                    int xtuLogLevel = (xtuRegKey.GetValue(LoggingLevelKey) is int) ? (int)xtuRegKey.GetValue(LoggingLevelKey) : (int)DefaultLoggingLevel;
 
                     // A negative registry value makes checked throw OverflowException, which is
                     // caught and returns the default; values above 4 are also reset to the
@@ -400,14 +400,14 @@ namespace BravaRex.Common
                     if (dLogLevel > (uint)LoggingType.Verbose)
                         dLogLevel = DefaultLoggingLevel;
 
-                    view_analyze_key.Close();
+                    xtuRegKey.Close();
                 }
             }
             catch (Exception)
             {
-                if (view_analyze_key != null)
+                if (xtuRegKey != null)
                 {
-                    view_analyze_key.Close();
+                    xtuRegKey.Close();
                 }
                 return DefaultLoggingLevel;
             }
