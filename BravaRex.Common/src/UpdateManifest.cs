@@ -88,14 +88,11 @@ namespace BravaRex.Common
                 };
 
                 XDocument xDoc;
+                using (StringReader reader = new StringReader(fullUpdateText))
                 {
-                    using (StringReader reader = new StringReader(fullUpdateText))
+                    using (XmlReader xreader = XmlReader.Create(reader, settings))
                     {
-                        using (XmlReader xreader = XmlReader.Create(reader, settings))
-                        {
-                            xDoc = XDocument.Load(xreader);
-
-                        }
+                        xDoc = XDocument.Load(xreader);
                     }
                 }
 
@@ -133,13 +130,13 @@ namespace BravaRex.Common
                 Log.LogWarning($"Could not parse update manifest: {ex}");
             }
 
-            UpdateManifests container2 = new UpdateManifests()
+            UpdateManifests emptyContainer = new UpdateManifests()
             {
                 Date = default(DateTime),
                 Manifests = new List<UpdateManifest>()
             };
 
-            return container2;
+            return emptyContainer;
         }
 
         /// <summary>
