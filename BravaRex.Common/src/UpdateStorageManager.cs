@@ -11,17 +11,6 @@ using System.Security.Cryptography;
 
 namespace BravaRex.Common
 {
-    using System;
-    using System.Collections.Generic;
-    using System.Diagnostics;
-    using System.Globalization;
-    using System.IO;
-    using System.Linq;
-    using System.Net;
-    using System.Security.AccessControl;
-    using System.Security.Cryptography;
-    using Microsoft.Win32;
-
     public sealed class UpdateStorageManager : IUpdateStorageManager
     {
         const uint BufferSize = 10 * 1024;
@@ -315,7 +304,6 @@ namespace BravaRex.Common
                 {
                     using (Stream webStream = webResponse.GetResponseStream())
                     {
-                        long totalDownloadSize = webResponse.ContentLength;
                         byte[] xmlBuffer = new byte[UpdateStorageManager.BufferSize];
 
                         while ((bytes = webStream.Read(xmlBuffer, 0, xmlBuffer.Length)) > 0)
