@@ -112,8 +112,8 @@ namespace BravaRex.Common
 
                                 using( XmlReader reader = XmlReader.Create( inputStream, readerSettings ) )
                                 {
-                                    XmlSerializer reader2 = new XmlSerializer( typeof( XmlSerializableDictionary<string, string> ) );
-                                    XmlSerializableDictionary<string, string> deserializedDictionary = ( XmlSerializableDictionary<string, string> )reader2.Deserialize( reader );
+                                    XmlSerializer xmlSerializer = new XmlSerializer( typeof( XmlSerializableDictionary<string, string> ) );
+                                    XmlSerializableDictionary<string, string> deserializedDictionary = ( XmlSerializableDictionary<string, string> )xmlSerializer.Deserialize( reader );
                                     savedSettings = new Dictionary<string, string>( deserializedDictionary );
                                 }
                             }
