@@ -113,14 +113,14 @@ namespace BravaRex.Common
         /// <returns>On success the arguments, on failure an exception</returns>
         internal static object[] GenerateArguments(string libraryName, MethodInfo methodInfo, IEnumerable<ConfigurationParameter> configuration)
         {
-            ParameterInfo[] parameterInfofs = methodInfo.GetParameters();
+            ParameterInfo[] parameterInfos = methodInfo.GetParameters();
             object[] parameters = null;
-            if (parameterInfofs.Length > 0)
+            if (parameterInfos.Length > 0)
             {
-                parameters = new object[parameterInfofs.Length];
+                parameters = new object[parameterInfos.Length];
                 Log.LogInformation("Validating arguments for library init call for {0}", methodInfo.Name);
                 int i = 0;
-                foreach (var parameter in parameterInfofs)
+                foreach (var parameter in parameterInfos)
                 {
                     // First try to find exact match
                     var configurationValue = configuration.FirstOrDefault(v => v.LibraryName == libraryName && v.ParameterName == parameter.Name);
