@@ -63,10 +63,9 @@ namespace BravaRex.Common.ProcessWatcher
                         this.appMonitorThread = null;
                     }
 
-                    var temp = this.waitHandle as IDisposable;
-                    if (temp != null)
+                    if (this.waitHandle != null)
                     {
-                        temp.Dispose();
+                        this.waitHandle.Dispose();
                     }
 
                     // Note disposing has been done.
@@ -84,7 +83,7 @@ namespace BravaRex.Common.ProcessWatcher
             {
                 while (!this.waitHandle.WaitOne(RefreshRate, false))
                 {
-                    var foregroundWin = NativeMethods.GetForegroundWin();
+                    var foregroundWin = NativeMethods.GetForegroundWindow();
 
                     if (lastWindow == foregroundWin)
                     {
@@ -93,7 +92,7 @@ namespace BravaRex.Common.ProcessWatcher
 
                     lastWindow = foregroundWin;
                     uint pID;
-                    NativeMethods.GetWindowThreadPId(lastWindow, out pID);
+                    NativeMethods.GetWindowThreadProcessId(lastWindow, out pID);
 
                     if (this.ProcessId != pID)
                     {
