@@ -90,9 +90,9 @@ namespace BravaRex.Common
         /// while reporting a partial assignment through the last error, which this wrapper drops by
         /// returning 0.
         /// </summary>
-        internal static int AdjustTokenPrivileges(IntPtr tokenHandle, [MarshalAs(UnmanagedType.Bool)] bool disableAllPrivileges, ref Common.Privileges.TOKEN_PRIVILEGES newState, int bufferLength, IntPtr null1, IntPtr null2)
+        internal static int AdjustTokenPrivileges(IntPtr tokenHandle, [MarshalAs(UnmanagedType.Bool)] bool disableAllPrivileges, ref Common.Privileges.TOKEN_PRIVILEGES newState, int bufferLength, IntPtr previousState, IntPtr returnLength)
         {
-            var result = NativeMethods.AdjustTokenPrivileges(tokenHandle, disableAllPrivileges, ref newState, bufferLength, null1, null2);
+            var result = NativeMethods.AdjustTokenPrivileges(tokenHandle, disableAllPrivileges, ref newState, bufferLength, previousState, returnLength);
             // GetLastWin32Error must be read right after the native call, before any other call
             // can overwrite the thread's last error; it is read even on success but only returned
             // on failure.
@@ -273,14 +273,14 @@ namespace BravaRex.Common
         /// <summary>
         /// Wrapper around CreateJobObject
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="lpJobAttributes"></param>
         /// <param name="lpName"></param>
         /// <returns></returns>
-        public static IntPtr CreateJobObject(IntPtr a, string lpName)
+        public static IntPtr CreateJobObject(IntPtr lpJobAttributes, string lpName)
         {
             // A zero return means the job could not be created; the handle is owned by the caller
             // and closed with CloseHandle.
-            return NativeMethods.CreateJobObject(a, lpName);
+            return NativeMethods.CreateJobObject(lpJobAttributes, lpName);
         }
 
         /// <summary>
