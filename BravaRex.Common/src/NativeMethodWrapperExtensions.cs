@@ -35,12 +35,11 @@ namespace BravaRex.Common
                     NativeMethods.FileShareRead | NativeMethods.FileShareWrite,
                     IntPtr.Zero,
                     NativeMethods.OpenExisting,
-                    0x80u, // FILE_ATTRIBUTE_NORMAL
+                    Privileges.PrivilegeConstants.FileAttributeNormal,
                     IntPtr.Zero);
             // The SafeFileHandle owns the handle and closes it on dispose; when the open failed it
             // wraps the invalid value, so callers check IsInvalid.
-            SafeFileHandle result = new SafeFileHandle(handle, true);
-            return result;
+            return new SafeFileHandle(handle, true);
         }
 
         /// <summary>
@@ -68,8 +67,7 @@ namespace BravaRex.Common
                     FileMode.Open,
                     (FileAttributes)NativeMethods.FileFlagOverlapped,
                     IntPtr.Zero);
-            SafeFileHandle result = new SafeFileHandle(handle, true);
-            return result;
+            return new SafeFileHandle(handle, true);
         }
     }
 }
