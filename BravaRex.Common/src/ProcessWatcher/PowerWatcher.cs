@@ -26,7 +26,7 @@ namespace BravaRex.Common.ProcessWatcher
 
         public PowerWatcher()
         {
-            Func<PowerLineStatus> getStatus = () => (PowerLineStatus)SystemInformation.PowerStatus.PowerLineStatus;
+            Func<PowerLineStatus> getStatus = () => SystemInformation.PowerStatus.PowerLineStatus;
             this.PowerLineStatus = getStatus();
 
             SystemEvents.PowerModeChanged += (sender, e) =>

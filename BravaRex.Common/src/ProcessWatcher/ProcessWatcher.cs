@@ -148,17 +148,14 @@ namespace BravaRex.Common.ProcessWatcher
             {
                 if (disposing)
                 {
-                    var disposable1 = this.startedEventWatcher as IDisposable;
-                    var disposable2 = this.stoppedEventWatcher as IDisposable;
-
-                    if (disposable1 != null)
+                    if (this.startedEventWatcher != null)
                     {
-                        disposable1.Dispose();
+                        this.startedEventWatcher.Dispose();
                     }
 
-                    if (disposable2 != null)
+                    if (this.stoppedEventWatcher != null)
                     {
-                        disposable2.Dispose();
+                        this.stoppedEventWatcher.Dispose();
                     }
 
                     this.disposed = true;
